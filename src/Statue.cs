@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Statue : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    public void Update()
+    {
+    }
+
+}

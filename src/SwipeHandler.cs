@@ -1,0 +1,85 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class SwipeHandler : MonoBehaviour
+{
+
+    private Vector2 firstPressPos;
+    private Vector2 secondPressPos;
+    private Vector2 currentSwipe;
+
+    public GameObject ObjToDrag;
+
+    public Button ZoominBtn;
+    public Button zoomOutBtn;
+
+    public Camera bigMapView;
+    public Camera bigMap2View;
+
+     Vector3 offset;
+    private Vector3 currentStartPosition;
+
+
+   private  Vector3 curScreenPoint;
+    public float SwipeSpeed = -0.7f;
+
+
+    void Start()
+    {
+        SwipeSpeed = bigMapView.orthographicSize * 0.02f;
+    }
+
+    void Update()
+    {
+        Swipe();       
+    }
+
+
+    public void ButtonClick(GameObject _obj)
+    {
+        if (_obj.name == "ZoomIn")
+        {
+            if (bigMapView.orthographicSize > 50)
+            {
+                bigMapView.orthographicSize -= 50;
+                bigMap2View.orthographicSize -= 50;
+            }
+
+            SwipeSpeed = (bigMapView.orthographicSize) * 0.03f;
+
+
+        }
+
+
+        if (_obj.name == "ZoomOut")
+        {
+            if (bigMapView.orthographicSize < 500)
+            {
+                bigMapView.orthographicSize += 50;
+                bigMap2View.orthographicSize += 50;
+            }
+
+            SwipeSpeed = (bigMapView.orthographicSize) * 0.03f;
+        }
+    }
+
+    public void Swipe()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            currentStartPosition = bigMapView.transform.position;
+            offset = (bigMapView.transform.position);
+            curScreenPoint = new Vector3(0,0,0);
+        }
+
+        // if mouse button (left) is hold
+        if (GamePlayScript.dragBegin)
+        {
+            // update new drag position with offset
+            curScreenPoint =curScreenPoint+ new Vector3(-Input.GetAxis("Mouse X"), 0, -Input.GetAxis("Mouse Y")) * SwipeSpeed;
+            Vector3 curPosition = offset+curScreenPoint;
+
+            // move towards new postion
+            bigMapView.transform.position = curPosition;
+        }
+    }
+}
