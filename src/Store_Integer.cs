@@ -67,6 +67,9 @@ public class Store_Integer : MonoBehaviour
 
     public void BuyInapp(int _count)
     {
-
+        if (AdManager.instance)
+        {
+            AdManager.instance.BuyItem(_count, false);
+        }
     }
 }

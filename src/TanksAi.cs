@@ -92,10 +92,12 @@ public class TanksAi : MonoBehaviour
 	{
 		if (LevelMissionpage.gameStarted) {
 			if (AutoStart || IsFixedPostion) {
-				// runOnce makes sure the delayed StartFollowing is scheduled only once.
+				// runOnce makes sure the delayed StartFollowing is scheduled only once, and
+				// StartedFollowing keeps the distance check below from scheduling it again.
 				if (runOnce) {
 					AutoStart = false;
 					runOnce = false;
+					StartedFollowing = true;
 					Invoke ("StartFollowing", StartWithDelay);
 				}
 			}
@@ -142,9 +144,9 @@ public class TanksAi : MonoBehaviour
 			}
 		}
 
-		if (!StartedFollowing) {
-			// The chase starts the first time the Dino comes within MakeMoveFromDistance.
-			// StartedFollowing keeps this check from firing again.
+		if (!StartedFollowing && PlayArea.mYScript.Is_GameStarted) {
+			// Once the game has started, the chase starts the first time the Dino comes within
+			// MakeMoveFromDistance. StartedFollowing keeps this check from firing again.
 			if (Vector3.Distance (transform.position, DinoController.myScript.MainDino_player.transform.position) <= MakeMoveFromDistance) {
 				StartedFollowing = true;
 				StartFollowing ();
