@@ -215,8 +215,8 @@ public class Battle
 		tank.HealthObj = Scene.Make ("Health", Scene.Make ("HealthBar", root, 0, 15, 0));
 		tank.BlastEffect = Scene.Hidden ("Blast", root);
 		tank.DestroyObj = Scene.Make ("Body", root);
-		tank.RefPoint = Scene.Make ("RefPoint", root, 0, 10, 0);
-		tank.Uperpart_obj = Scene.Make ("Upper", root, 0, 10, 0);
+		tank.RefPoint = Scene.Make ("RefPoint", root, 0, 4, 0);
+		tank.Uperpart_obj = Scene.Make ("Upper", root, 0, 4, 0);
 		tank.Cannon_obj = Scene.Make ("Cannon", tank.Uperpart_obj);
 		tank.firepoint = Scene.Make ("FirePoint", tank.Cannon_obj, 0, 0, 5);
 		tank.fireEffect = tank.firepoint.AddComponent<ParticleSystem> ();

@@ -55,6 +55,7 @@ public class JobTests
 		Engine.Run (3);
 		Assert.True (b.Tanker.transform.position.z < 95);
 		Assert.Equal (180, b.Tanker.Uperpart_obj.transform.localEulerAngles.y, 1);
+		Assert.InRange (b.Tanker.Cannon_obj.transform.localEulerAngles.x, 340, 359.5f);
 		Assert.Equal (2, log.Shots);
 		GameObject bullet = BulletType.mee.AllBullets_Ai.transform.GetChild (1).gameObject;
 		Assert.True (bullet.activeSelf && bullet.GetComponent<MyBullet> ().canMove);
