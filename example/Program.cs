@@ -81,11 +81,7 @@ public static class Program
 
 	static void Destroy (string name, Action hit, Func<bool> blasted)
 	{
-		int hits = 0;
-		for (; !blasted (); hits++) {
-			hit ();
-			Engine.Step ();
-		}
+		int hits = Battle.Destroy (hit, blasted);
 		string texts = string.Join (" ", UnityEngine.Object.FindObjectsOfType (typeof (Text)).Cast<Text> ().Where (t => t.name == "FloatText(Clone)").Select (t => t.text));
 		Say (name + " destroyed after " + hits + " hits: score " + DinoCollider.myScript.ScoreInGame + ", targets done " + CityTaskScript.myScript.TargetCountDone + ", floating text " + texts);
 	}

@@ -198,6 +198,17 @@ public class Battle
 		Scene.Load ();
 	}
 
+	/// <summary>Hits an enemy once a frame, as the Dino's attacks would, until it is destroyed.</summary>
+	public static int Destroy (Action hit, Func<bool> blasted)
+	{
+		int hits = 0;
+		for (; !blasted (); hits++) {
+			hit ();
+			Engine.Step ();
+		}
+		return hits;
+	}
+
 	/// <summary>A mission task row: child 0 its tick mark, child 1 its count text.</summary>
 	static GameObject Row (string name, GameObject parent)
 	{

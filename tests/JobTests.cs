@@ -24,16 +24,6 @@ public class JobTests
 			c.gameObject.SetActive (false);
 	}
 
-	static int Hits (System.Action hit, System.Func<bool> blasted)
-	{
-		int hits = 0;
-		for (; !blasted (); hits++) {
-			hit ();
-			Engine.Step ();
-		}
-		return hits;
-	}
-
 	static Battle Started (Battle b, float seconds)
 	{
 		Engine.Run (1);
@@ -91,7 +81,7 @@ public class JobTests
 	public void DestroyedEnemiesScoreTickTheMissionAndCompleteTheLevel ()
 	{
 		Battle b = Started (new Battle (), 1);
-		Assert.Equal (5, Hits (() => b.Tanker.RecieveDamage (), () => b.Tanker.IsBlasted));
+		Assert.Equal (5, Battle.Destroy (() => b.Tanker.RecieveDamage (), () => b.Tanker.IsBlasted));
 		Assert.Equal (25, b.Hud.ScoreInGame);
 		Assert.Contains (UnityEngine.Object.FindObjectsOfType (typeof (Text)).Cast<Text> (), t => t.text == "+25");
 		Assert.Equal ("1/1", b.Hud.TankersData.text);
@@ -99,15 +89,15 @@ public class JobTests
 		Assert.True (b.Task.TickObj_Tanker.transform.GetChild (0).gameObject.activeSelf);
 		Assert.True (b.Tanker.GetComponent<Rigidbody> ().velocity.x < 0);
 		Assert.False (b.Tanker.HealthObj.activeSelf);
-		Assert.Equal (2, Hits (() => b.Statue.RecieveDamage (50), () => b.Statue.IsBlasted));
+		Assert.Equal (2, Battle.Destroy (() => b.Statue.RecieveDamage (50), () => b.Statue.IsBlasted));
 		Assert.Equal (75, b.Hud.ScoreInGame);
 		Assert.False (DinoCollider.Is_LeveComplete);
-		Hits (() => b.Robot.RecieveDamage (), () => b.Robot.IsBlasted);
+		Battle.Destroy (() => b.Robot.RecieveDamage (), () => b.Robot.IsBlasted);
 		Assert.Equal (175, b.Hud.ScoreInGame);
 		Assert.True (DinoCollider.Is_LeveComplete);
 		Assert.True (b.Play.MissionComplete_obj.activeSelf);
 		Assert.False (b.Nextmission.activeSelf);
-		Hits (() => b.Launcher.RecieveDamage (), () => b.Launcher.IsBlasted);
+		Battle.Destroy (() => b.Launcher.RecieveDamage (), () => b.Launcher.IsBlasted);
 		Assert.True (b.Nextmission.activeSelf);
 		Assert.Equal (175, b.Hud.ScoreInGame);
 	}
@@ -118,8 +108,8 @@ public class JobTests
 		Battle b = Started (new Battle (), 1);
 		b.Task.Count_Statue = 0;
 		DinoCollider.Count_Tanker = 1;
-		Hits (() => b.Tanker.RecieveDamage (), () => b.Tanker.IsBlasted);
-		Hits (() => b.Statue.RecieveDamage (), () => b.Statue.IsBlasted);
+		Battle.Destroy (() => b.Tanker.RecieveDamage (), () => b.Tanker.IsBlasted);
+		Battle.Destroy (() => b.Statue.RecieveDamage (), () => b.Statue.IsBlasted);
 		Assert.Equal (75, b.Hud.ScoreInGame);
 		Assert.Equal (0, b.Task.TargetCountDone);
 		Assert.False (b.Task.TickObj_Tanker.transform.GetChild (0).gameObject.activeSelf);
@@ -142,7 +132,7 @@ public class JobTests
 		Animator animator = b.Robot.GetComponent<Animator> ();
 		Assert.Equal (1, animator.GetFloat ("Forwards"));
 		Assert.Equal (280, b.Dino.DinoHealth);
-		Hits (() => b.Robot.RecieveDamage (), () => b.Robot.IsBlasted);
+		Battle.Destroy (() => b.Robot.RecieveDamage (), () => b.Robot.IsBlasted);
 		Assert.True (animator.GetBool ("Dead2"));
 		Assert.Equal (100, b.Hud.ScoreInGame);
 		Assert.Equal ("1/1", b.Hud.RobotData.text);
@@ -160,7 +150,7 @@ public class JobTests
 		b.Dino.transform.position = new Vector3 (0, 0, 100);
 		Engine.Run (4);
 		Assert.Equal (290, b.Dino.DinoHealth);
-		Assert.Equal (5, Hits (() => b.Tower.RecieveDamage (), () => b.Tower.IsBlasted));
+		Assert.Equal (5, Battle.Destroy (() => b.Tower.RecieveDamage (), () => b.Tower.IsBlasted));
 		Assert.True (b.Tower.BlastEffect.activeSelf);
 	}
 
