@@ -49,9 +49,8 @@ namespace UnityEngine
 
 		public static Object[] FindObjectsOfType (Type type)
 		{
-			IEnumerable<Object> found = Engine.Active ();
-			if (type != typeof (GameObject))
-				found = Engine.Active ().SelectMany (g => g.components).Where (type.IsInstanceOfType);
+			IEnumerable<GameObject> active = Engine.Active ();
+			IEnumerable<Object> found = type == typeof (GameObject) ? active : active.SelectMany (g => g.components).Where (type.IsInstanceOfType);
 			Object[] list = found.ToArray ();
 			Array result = Array.CreateInstance (type, list.Length);
 			Array.Copy (list, result, list.Length);
