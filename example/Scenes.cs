@@ -190,6 +190,7 @@ public class Battle
 
 		Pulse = Scene.Make ("Pulse");
 		ScaleObj pulse = Pulse.AddComponent<ScaleObj> ();
+		pulse._xx = pulse._yy = 1.1f;
 		pulse._time = 0.4f;
 		pulse._easetype = iTween.EaseType.linear;
 		pulse._looptype = iTween.LoopType.pingPong;

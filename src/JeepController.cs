@@ -78,8 +78,8 @@ public class JeepController : MonoBehaviour
 
 	void Update ()
 	{
-		// On level complete the agent is stopped once. It resumes only after the flag clears while
-		// the vehicle was moving.
+		// On level complete the agent is stopped once and stays stopped while the flag is set. It
+		// resumes after the flag clears, here if the vehicle was moving, else below.
 		if (DinoCollider.Is_LeveComplete && !isStoppedUpdate) {
 			isStoppedUpdate = true;
 			agent.Stop ();
@@ -95,7 +95,7 @@ public class JeepController : MonoBehaviour
 			}
 		}
 
-		if (!mb_IsActive) {
+		if (!mb_IsActive || DinoCollider.Is_LeveComplete) {
 			return;
 		}
 		agent.destination = mg_MovetoPos.transform.position;
@@ -143,7 +143,7 @@ public class JeepController : MonoBehaviour
 			GameObject obj = Instantiate (Muzzle_Effect, Bullet_Pos.transform.position, Quaternion.identity) as GameObject;
 			obj.transform.parent=Bullet_Pos.transform;
 			obj.transform.localPosition =Vector3.zero;
-			obj.transform.localRotation=new Quaternion(0,0,0,0);
+			obj.transform.localRotation=Quaternion.identity;
 			InvokeRepeating ("VehicleAim", 0.01f, 0.01f);
 			// Draws only in the editor's Scene view; no projectile is spawned.
 			Debug.DrawRay (Bullet_Pos.transform.position, Bullet_Pos.transform.forward * 250, Color.red);
@@ -164,6 +164,7 @@ public class JeepController : MonoBehaviour
 			Is_TyreRot = true;
 			InvokeRepeating ("MoveTowardsObj", 0.25f, 0.25f);
 			CancelInvoke ("VehicleAim");
+			CancelInvoke ("VehicleShoot");
 		}			
 
 	}

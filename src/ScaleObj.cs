@@ -11,7 +11,7 @@ public class ScaleObj : MonoBehaviour
 
     void Start()
     {
-         iTween.ScaleTo(gameObject, iTween.Hash("x", 1.1, "y", 1.1, "time", _time, "delay", _delay, "easetype", _easetype, "looptype", _looptype));
+         iTween.ScaleTo(gameObject, iTween.Hash("x", _xx, "y", _yy, "time", _time, "delay", _delay, "easetype", _easetype, "looptype", _looptype));
     }
 
     void Update()

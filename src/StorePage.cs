@@ -43,7 +43,10 @@ public class StorePage : MonoBehaviour
 
         foreach (GameObject g in scalefrom_obj)
         {
-            iTween.ScaleFrom(g, iTween.Hash("Scale", Vector3.zero, "time", 0.25f, "delay", dd));
+            if (g != null)
+            {
+                iTween.ScaleFrom(g, iTween.Hash("Scale", Vector3.zero, "time", 0.25f, "delay", dd));
+            }
             dd += 0.1f;
         }
 

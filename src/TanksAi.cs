@@ -201,6 +201,7 @@ public class TanksAi : MonoBehaviour
 				BulletObj.transform.rotation = firepoint.transform.rotation;
 				BulletObj.GetComponent<MyBullet> ().canMove = true;
 				BulletObj.SetActive (true);
+				BulletCount++;
 
 				Invoke ("ShotDino", 0.5f);
 			}
@@ -222,7 +223,7 @@ public class TanksAi : MonoBehaviour
 		HealthObj.transform.localScale = new Vector3 (TankHealth / TankMainHealth, HealthObj.transform.localScale.y, HealthObj.transform.localScale.z);
 		if (HealthObj.transform.localScale.x <= 0) {
 			IsBlasted = true;
-			if (Istanker || IsRocketLauncher)
+			if ((Istanker || IsRocketLauncher) && m_agent != null)
 				m_agent.enabled = false;
 			BlastEffect.SetActive (true);
 			HealthObj.SetActive (false);

@@ -65,7 +65,7 @@ public class TowerGunsAi : MonoBehaviour
 
 	void shotNow ()
 	{
-		if (StartShooting && !PlayArea.IsIn_missionComplete && !GameTimerHandler.myScript.Is_LevelFail && DinoVisible) {
+		if (StartShooting && !IsBlasted && !PlayArea.IsIn_missionComplete && !GameTimerHandler.myScript.Is_LevelFail && DinoVisible) {
 			fireEffect.Play ();
 			// The pool index wraps at 21, so AllBullets_Ai needs at least 21 children.
 			if (BulletCount >= 21) {

@@ -108,6 +108,7 @@ public class JobTests
 		Battle b = Started (new Battle (), 1);
 		b.Task.Count_Statue = 0;
 		DinoCollider.Count_Tanker = 1;
+		b.Tanker.m_agent = null;
 		Battle.Destroy (() => b.Tanker.RecieveDamage (), () => b.Tanker.IsBlasted);
 		Battle.Destroy (() => b.Statue.RecieveDamage (), () => b.Statue.IsBlasted);
 		Assert.Equal (75, b.Hud.ScoreInGame);
@@ -152,6 +153,9 @@ public class JobTests
 		Assert.Equal (290, b.Dino.DinoHealth);
 		Assert.Equal (5, Battle.Destroy (() => b.Tower.RecieveDamage (), () => b.Tower.IsBlasted));
 		Assert.True (b.Tower.BlastEffect.activeSelf);
+		b.Dino.transform.position = Vector3.zero;
+		Engine.Run (4);
+		Assert.Equal (290, b.Dino.DinoHealth);
 	}
 
 	[Fact]
