@@ -30,7 +30,6 @@ public class Robot_AI : MonoBehaviour
 
     public GameObject Nextmission;
 
-    // new added
 
     public Animator m_Animator;
     public GameObject mg_Head;
@@ -228,7 +227,6 @@ public class Robot_AI : MonoBehaviour
         }
     }
 
-    // new added
 
 
     void ShotDino()
