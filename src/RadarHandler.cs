@@ -48,18 +48,16 @@ public class RadarHandler : MonoBehaviour
 
     void updateLocationMission()
     {
-        RadarRef.transform.position = new Vector3(DinoController.myScript.MainDino_player.gameObject.transform.position.x, 2, DinoController.myScript.MainDino_player.gameObject.transform.position.z);
+        RadarRef.transform.position = new Vector3(DinoController.myScript.MainDino_player.transform.position.x, 2, DinoController.myScript.MainDino_player.transform.position.z);
         RadarRef.transform.LookAt(MissionIcon.transform);
 
-        float Dis = Vector3.Distance(MissionIcon.transform.position, RadarRef.transform.position);
-
-        if (Dis <= 60)
+        if (Vector3.Distance(MissionIcon.transform.position, RadarRef.transform.position) <= 60)
         {
-            RadarRef.transform.GetChild(0).GetChild(0).gameObject.GetComponent<SpriteRenderer>().enabled = false;
+            RadarRef.transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
         }
         else
         {
-            RadarRef.transform.GetChild(0).GetChild(0).gameObject.GetComponent<SpriteRenderer>().enabled = true;
+            RadarRef.transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
         }
     }
 

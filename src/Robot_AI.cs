@@ -271,7 +271,7 @@ public class Robot_AI : MonoBehaviour
 
         if (speed > 0)
         {
-            if (obj.gameObject.GetComponent<Rigidbody>() == null)
+            if (obj.GetComponent<Rigidbody>() == null)
             {
                 obj.AddComponent<Rigidbody>();
             }

@@ -44,7 +44,7 @@ public class SwipeHandler : MonoBehaviour
                 bigMap2View.orthographicSize -= 50;
             }
 
-            SwipeSpeed = (bigMapView.orthographicSize) * 0.03f;
+            SwipeSpeed = bigMapView.orthographicSize * 0.03f;
 
 
         }
@@ -58,7 +58,7 @@ public class SwipeHandler : MonoBehaviour
                 bigMap2View.orthographicSize += 50;
             }
 
-            SwipeSpeed = (bigMapView.orthographicSize) * 0.03f;
+            SwipeSpeed = bigMapView.orthographicSize * 0.03f;
         }
     }
 
@@ -67,8 +67,8 @@ public class SwipeHandler : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             currentStartPosition = bigMapView.transform.position;
-            offset = (bigMapView.transform.position);
-            curScreenPoint = new Vector3(0,0,0);
+            offset = bigMapView.transform.position;
+            curScreenPoint = Vector3.zero;
         }
 
         // if mouse button (left) is hold

@@ -283,7 +283,7 @@ public class TanksAi : MonoBehaviour
 				DinoCollider.myScript.CheckDataObj (CityTaskScript.myScript.TickObj_Statue, CityTaskScript.myScript.TickObj_Statue.transform.GetChild (1).GetComponent<UnityEngine.UI.Text> (), DinoCollider.Count_Statue, CityTaskScript.myScript.Count_Statue, DinoCollider.myScript.StatueData);
 			}
 		}
-		if(obj.gameObject.tag=="MailBox") {
+		if(obj.tag=="MailBox") {
 			DinoCollider.Count_Boats++;
 			DinoCollider.myScript.ScoreInGame += 70;
 			if (CityTaskScript.myScript.Count_Boats > 0 && DinoCollider.Count_Boats <= CityTaskScript.myScript.Count_Boats) {
@@ -294,7 +294,7 @@ public class TanksAi : MonoBehaviour
 		obj.tag = "SecondHit";
 		obj.layer = 15;
 		if (speed > 0) {
-			if (obj.gameObject.GetComponent<Rigidbody> () == null) {
+			if (obj.GetComponent<Rigidbody> () == null) {
 				obj.AddComponent<Rigidbody> ();
 			}
 			if (noY) {
