@@ -34,7 +34,7 @@ public class Robot_AI : MonoBehaviour
     public Animator m_Animator;
     public GameObject mg_Head;
 
-    private Vector3 targetPosition;
+    private Vector3 rayOrigin;
     private Vector3 direction;
 
 
@@ -195,15 +195,15 @@ public class Robot_AI : MonoBehaviour
         }
     }
 
-    public void RecieveDamage(int damge = 0)
+    public void RecieveDamage(int damage = 0)
     {
-        if (damge == 0)
+        if (damage == 0)
         {
             TankHealth -= DinoController.myScript.MainDino_player.MakeDamage;
         }
         else
         {
-            TankHealth -= damge;
+            TankHealth -= damage;
         }
 
         HealthObj.transform.localScale = new Vector3(TankHealth / TankMainHealth, HealthObj.transform.localScale.y, HealthObj.transform.localScale.z);

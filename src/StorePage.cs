@@ -21,53 +21,53 @@ public class StorePage : MonoBehaviour
         print("__OnEnable");
 
         CoinsTxt.text = "" + PlayerPrefs.GetInt(MyGameprefs.Coinns);
-        float dd = 0.5f;
+        float delay = 0.5f;
 
         foreach (GameObject g in movefrom_obj)
         {
             if (g != null)
             {
-                iTween.MoveFrom(g, iTween.Hash("y", g.transform.position.y+val, "time", 0.5f, "delay", dd));
+                iTween.MoveFrom(g, iTween.Hash("y", g.transform.position.y+val, "time", 0.5f, "delay", delay));
             }
-            dd += 0.1f;
+            delay += 0.1f;
         }
 
         foreach (GameObject g in fromLeft_obj)
         {
             if (g != null)
             {
-                iTween.MoveFrom(g, iTween.Hash("x", g.transform.position.x - val, "time", 0.5f, "delay", dd));
+                iTween.MoveFrom(g, iTween.Hash("x", g.transform.position.x - val, "time", 0.5f, "delay", delay));
             }
-            dd += 0.1f;
+            delay += 0.1f;
         }
 
         foreach (GameObject g in scalefrom_obj)
         {
             if (g != null)
             {
-                iTween.ScaleFrom(g, iTween.Hash("Scale", Vector3.zero, "time", 0.25f, "delay", dd));
+                iTween.ScaleFrom(g, iTween.Hash("Scale", Vector3.zero, "time", 0.25f, "delay", delay));
             }
-            dd += 0.1f;
+            delay += 0.1f;
         }
 
-        dd = 1f;
+        delay = 1f;
         foreach (GameObject g in fromDown_obj)
         {
             if (g != null)
             {
-                iTween.MoveFrom(g, iTween.Hash("y", g.transform.position.y - val, "time", 0.5f, "delay", dd));
+                iTween.MoveFrom(g, iTween.Hash("y", g.transform.position.y - val, "time", 0.5f, "delay", delay));
             }
-            dd += 0.1f;
+            delay += 0.1f;
         }
 
-        dd = 0.6f;
+        delay = 0.6f;
         foreach (GameObject g in fromRight_obj)
         {
             if (g != null)
             {
-                iTween.MoveFrom(g, iTween.Hash("x", g.transform.position.x + 1000, "time", 0.5f, "delay", dd));
+                iTween.MoveFrom(g, iTween.Hash("x", g.transform.position.x + 1000, "time", 0.5f, "delay", delay));
             }
-            dd += 0.2f;
+            delay += 0.2f;
         }
 
         Store_Integer.mee.checkLocks();

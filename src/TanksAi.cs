@@ -48,7 +48,7 @@ public class TanksAi : MonoBehaviour
 	protected int BulletCount;
 	bool DinoVisible;
 
-	Vector3 targetPosition;
+	Vector3 rayOrigin;
 	Vector3 direction;
 	List<Vector3> aipathCurvePoints = new List<Vector3> ();
 	public int force_obj = 50;
@@ -125,10 +125,10 @@ public class TanksAi : MonoBehaviour
 			}
 
 			if (HasGun) {
-				targetPosition = firepoint.transform.position;
+				rayOrigin = firepoint.transform.position;
 				direction = firepoint.transform.forward;
 
-				Ray ray = new Ray (targetPosition, direction);
+				Ray ray = new Ray (rayOrigin, direction);
 			
 				RaycastHit hit;
 				// The ray is 30 units shorter than the chase trigger distance, e.g. 180 - 30 =
@@ -213,12 +213,12 @@ public class TanksAi : MonoBehaviour
 	/// A damage of 0 means "use the Dino's MakeDamage". The enemy dies once the bar scale reaches
 	/// zero or below.
 	/// </summary>
-	public void RecieveDamage (int damge = 0)
+	public void RecieveDamage (int damage = 0)
 	{
-		if (damge == 0) {
+		if (damage == 0) {
 			TankHealth -= DinoController.myScript.MainDino_player.MakeDamage;
 		} else {
-			TankHealth -= damge;
+			TankHealth -= damage;
 		}
 		HealthObj.transform.localScale = new Vector3 (TankHealth / TankMainHealth, HealthObj.transform.localScale.y, HealthObj.transform.localScale.z);
 		if (HealthObj.transform.localScale.x <= 0) {

@@ -12,12 +12,12 @@ public class TouchTestDallelix : MonoBehaviour
 	
 	}
 
-	private Vector3 dist;
+	private Vector3 screenPos;
 	private Vector3 startPos;
 	private float posX;
 	private float posZ;
 	private float posY;
-	private bool swipee;
+	private bool swiping;
 
 	/// <summary>
 	/// Records the object's position and the pointer's screen offset from it at the moment of the
@@ -26,11 +26,11 @@ public class TouchTestDallelix : MonoBehaviour
 	void OnMouseDown ()
 	{
 		startPos = transform.position;
-		dist = Camera.main.WorldToScreenPoint (transform.position);
-		posX = Input.mousePosition.x - dist.x;
-		posY = Input.mousePosition.y - dist.y;
-		posZ = Input.mousePosition.z - dist.z;
-		swipee = true;
+		screenPos = Camera.main.WorldToScreenPoint (transform.position);
+		posX = Input.mousePosition.x - screenPos.x;
+		posY = Input.mousePosition.y - screenPos.y;
+		posZ = Input.mousePosition.z - screenPos.z;
+		swiping = true;
 
 		Debug.Log ("aa ");
 	}
@@ -42,7 +42,7 @@ public class TouchTestDallelix : MonoBehaviour
 
 	void UpdateB ()
 	{
-		if (swipee) {
+		if (swiping) {
 
 			Vector3 cursorPosition = Input.mousePosition;
 			Ray ray = Camera.main.ScreenPointToRay (cursorPosition);

@@ -18,7 +18,7 @@ public class TowerGunsAi : MonoBehaviour
 	public NavMeshAgent m_agent;
 	public GameObject firepoint;
 
-	Vector3 targetPosition;
+	Vector3 rayOrigin;
 	Vector3 direction;
 	bool DinoVisible;
 	int BulletCount;
@@ -44,9 +44,9 @@ public class TowerGunsAi : MonoBehaviour
 		transform.LookAt (DinoController.myScript.MainDino_player.transform.position + new Vector3 (0, 5, 0));
 		if (Vector3.Distance (transform.position, DinoController.myScript.MainDino_player.transform.position) <= 80) {
 			StartShooting = true;
-			targetPosition = firepoint.transform.position;
+			rayOrigin = firepoint.transform.position;
 			direction = firepoint.transform.forward;
-			Ray ray = new Ray (targetPosition, direction);
+			Ray ray = new Ray (rayOrigin, direction);
 
 			RaycastHit hit;
 			// A miss leaves DinoVisible at its last value.

@@ -46,42 +46,42 @@ public class UpgardePage : MonoBehaviour
 		// Entrance delays are staggered by 0.1 s and carry over across the first three groups.
 		// Null entries still advance the delay. For example, three movefrom objects start at 0.8,
 		// 0.9 and 1.0, and fromLeft then begins at 1.1.
-		float indx = 0.8f;
+		float delay = 0.8f;
 		foreach (GameObject gg in movefrom_obj) {
 			if (gg != null) {
-				iTween.MoveFrom (gg, iTween.Hash ("y", gg.transform.position.y + val, "time", 0.5f,  "delay", indx));
+				iTween.MoveFrom (gg, iTween.Hash ("y", gg.transform.position.y + val, "time", 0.5f,  "delay", delay));
 
 			}
-			indx += 0.1f;
+			delay += 0.1f;
 		}
 		foreach (GameObject gg in fromLeft_obj) {
 			if (gg != null) {
-				iTween.MoveFrom (gg, iTween.Hash ("x", gg.transform.position.x - val, "time", 0.5f,  "delay", indx));
+				iTween.MoveFrom (gg, iTween.Hash ("x", gg.transform.position.x - val, "time", 0.5f,  "delay", delay));
 			}
-			indx += 0.1f;
+			delay += 0.1f;
 		}
 		foreach (GameObject gg in scalefrom_obj) {
 			// Entries in scalefrom_obj must not be null.
-			iTween.ScaleFrom (gg, iTween.Hash ("Scale", Vector3.zero,  "time", 0.5f,  "delay", indx));
-			indx += 0.1f;
+			iTween.ScaleFrom (gg, iTween.Hash ("Scale", Vector3.zero,  "time", 0.5f,  "delay", delay));
+			delay += 0.1f;
 		}
 		// The bottom group restarts its delays at 1 s. The right group starts at 0.6 s with 0.2 s
 		// steps.
-		indx = 1f;
+		delay = 1f;
 		foreach (GameObject gg in fromDown_obj) {
 			if (gg != null) {
-				iTween.MoveFrom (gg, iTween.Hash ("y", gg.transform.position.y - val, "time", 0.5f,  "delay", indx));
+				iTween.MoveFrom (gg, iTween.Hash ("y", gg.transform.position.y - val, "time", 0.5f,  "delay", delay));
 			}
-			indx += 0.1f;
+			delay += 0.1f;
 		}
 
-		indx = 0.6f;
+		delay = 0.6f;
 		foreach (GameObject gg in fromRight_obj) {
 			if (gg != null) {
-				iTween.MoveFrom (gg, iTween.Hash ("x", gg.transform.position.x + 1000, "time", 0.5f,  "delay", indx));
+				iTween.MoveFrom (gg, iTween.Hash ("x", gg.transform.position.x + 1000, "time", 0.5f,  "delay", delay));
 
 			}
-			indx += 0.2f;
+			delay += 0.2f;
 		}
 
 		CountM++;
@@ -136,14 +136,14 @@ public class UpgardePage : MonoBehaviour
 			ClickButtons [2].gameObject.SetActive (false);
 			ClickButtons [3].gameObject.SetActive (true);
 			ClickButtons [4].gameObject.SetActive (false);
-			int M_c = PlayerPrefs.GetInt (MyGameprefs.Coinns);
-			M_c -= Dino_prices [DinoCount];
-			PlayerPrefs.SetInt (MyGameprefs.Coinns, M_c);
+			int coins = PlayerPrefs.GetInt (MyGameprefs.Coinns);
+			coins -= Dino_prices [DinoCount];
+			PlayerPrefs.SetInt (MyGameprefs.Coinns, coins);
 			// Refreshes every active object named "coinns" with the new balance.
-			GameObject[] gameobjectt = FindObjectsOfType (typeof(GameObject)) as GameObject[];
-			foreach (GameObject o in gameobjectt) {
+			GameObject[] allObjects = FindObjectsOfType (typeof(GameObject)) as GameObject[];
+			foreach (GameObject o in allObjects) {
 				if (o.name == "coinns") {
-					o.GetComponent<Text> ().text = string.Empty + M_c;
+					o.GetComponent<Text> ().text = string.Empty + coins;
 				}
 			}
 		} else {
