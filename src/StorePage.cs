@@ -15,7 +15,7 @@ public class StorePage : MonoBehaviour
 
     public Text CoinsTxt;
 
-    private float val= 500;
+    private float moveDistance= 500;
     void OnEnable()
     {
         print("__OnEnable");
@@ -27,7 +27,7 @@ public class StorePage : MonoBehaviour
         {
             if (g != null)
             {
-                iTween.MoveFrom(g, iTween.Hash("y", g.transform.position.y+val, "time", 0.5f, "delay", delay));
+                iTween.MoveFrom(g, iTween.Hash("y", g.transform.position.y+moveDistance, "time", 0.5f, "delay", delay));
             }
             delay += 0.1f;
         }
@@ -36,7 +36,7 @@ public class StorePage : MonoBehaviour
         {
             if (g != null)
             {
-                iTween.MoveFrom(g, iTween.Hash("x", g.transform.position.x - val, "time", 0.5f, "delay", delay));
+                iTween.MoveFrom(g, iTween.Hash("x", g.transform.position.x - moveDistance, "time", 0.5f, "delay", delay));
             }
             delay += 0.1f;
         }
@@ -55,7 +55,7 @@ public class StorePage : MonoBehaviour
         {
             if (g != null)
             {
-                iTween.MoveFrom(g, iTween.Hash("y", g.transform.position.y - val, "time", 0.5f, "delay", delay));
+                iTween.MoveFrom(g, iTween.Hash("y", g.transform.position.y - moveDistance, "time", 0.5f, "delay", delay));
             }
             delay += 0.1f;
         }

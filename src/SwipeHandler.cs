@@ -15,11 +15,11 @@ public class SwipeHandler : MonoBehaviour
     public Camera bigMapView;
     public Camera bigMap2View;
 
-     Vector3 offset;
+     Vector3 dragStart;
     private Vector3 currentStartPosition;
 
 
-   private  Vector3 curScreenPoint;
+   private  Vector3 dragOffset;
     public float SwipeSpeed = -0.7f;
 
 
@@ -67,16 +67,16 @@ public class SwipeHandler : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             currentStartPosition = bigMapView.transform.position;
-            offset = bigMapView.transform.position;
-            curScreenPoint = Vector3.zero;
+            dragStart = bigMapView.transform.position;
+            dragOffset = Vector3.zero;
         }
 
         // if mouse button (left) is hold
         if (GamePlayScript.dragBegin)
         {
             // update new drag position with offset
-            curScreenPoint =curScreenPoint+ new Vector3(-Input.GetAxis("Mouse X"), 0, -Input.GetAxis("Mouse Y")) * SwipeSpeed;
-            Vector3 curPosition = offset+curScreenPoint;
+            dragOffset =dragOffset+ new Vector3(-Input.GetAxis("Mouse X"), 0, -Input.GetAxis("Mouse Y")) * SwipeSpeed;
+            Vector3 curPosition = dragStart+dragOffset;
 
             // move towards new postion
             bigMapView.transform.position = curPosition;

@@ -22,7 +22,7 @@ public class UpgardePage : MonoBehaviour
 
 	int DinoCount;
 
-	float val = 500;
+	float moveDistance = 500;
 
 	public Button[] ClickButtons;
 	public static UpgardePage mee = null;
@@ -49,14 +49,14 @@ public class UpgardePage : MonoBehaviour
 		float delay = 0.8f;
 		foreach (GameObject gg in movefrom_obj) {
 			if (gg != null) {
-				iTween.MoveFrom (gg, iTween.Hash ("y", gg.transform.position.y + val, "time", 0.5f,  "delay", delay));
+				iTween.MoveFrom (gg, iTween.Hash ("y", gg.transform.position.y + moveDistance, "time", 0.5f,  "delay", delay));
 
 			}
 			delay += 0.1f;
 		}
 		foreach (GameObject gg in fromLeft_obj) {
 			if (gg != null) {
-				iTween.MoveFrom (gg, iTween.Hash ("x", gg.transform.position.x - val, "time", 0.5f,  "delay", delay));
+				iTween.MoveFrom (gg, iTween.Hash ("x", gg.transform.position.x - moveDistance, "time", 0.5f,  "delay", delay));
 			}
 			delay += 0.1f;
 		}
@@ -70,7 +70,7 @@ public class UpgardePage : MonoBehaviour
 		delay = 1f;
 		foreach (GameObject gg in fromDown_obj) {
 			if (gg != null) {
-				iTween.MoveFrom (gg, iTween.Hash ("y", gg.transform.position.y - val, "time", 0.5f,  "delay", delay));
+				iTween.MoveFrom (gg, iTween.Hash ("y", gg.transform.position.y - moveDistance, "time", 0.5f,  "delay", delay));
 			}
 			delay += 0.1f;
 		}
